@@ -163,11 +163,10 @@ namespace ReinsNippou2011
                                 // earlier listings from being saved under this listing's name.
                                 foreach (WebCacheTool.WinInetAPI.INTERNET_CACHE_ENTRY_INFO entry in entries)
                                 {
-                                    // Substring matching on "num=1" also matches "num=10". For the
-                                    // num=10 URL this branch and the num=10 branch both fire, and
-                                    // the second copy overwrites "_1.jpg" with the tenth image if
-                                    // the page links both numbers.
-                                    if (entry.lpszSourceUrlName.IndexOf(@"/reinsip/in0300/in030001_outputGazou.do?num=1") >= 0)
+                                    // "num=1" is a prefix of "num=10", so the tenth photo's URL
+                                    // is left to the num=10 branch.
+                                    if (entry.lpszSourceUrlName.IndexOf(@"/reinsip/in0300/in030001_outputGazou.do?num=1") >= 0 &&
+                                        entry.lpszSourceUrlName.IndexOf(@"/reinsip/in0300/in030001_outputGazou.do?num=10") < 0)
                                     {
                                         if (post_html_hyousi.IndexOf("goodsImagePopup('/reinsip/in0300/in030001_outputGazou.do?num=1") < 0)
                                         { }

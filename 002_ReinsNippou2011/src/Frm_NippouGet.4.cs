@@ -616,6 +616,113 @@ namespace ReinsNippou2011
 
         }
 
+        /// <summary>
+        /// 物件詳細ページの項目名（table class bukkenSyousai の th）。値は各 th の次の td。
+        /// </summary>
+        IEnumerable<XElement> get_bukken_syousai_koumoku(XDocument xmldoc)
+        {
+            return from e in xmldoc.Descendants(ns + "table")
+                   where e.Attribute("class") != null &&
+                            e.Attribute("class").Value == "bukkenSyousai"
+                   from f in e.Descendants(ns + "th")
+                   select f;
+        }
+
+        /// <summary>
+        /// 物件詳細の項目名を、CSV1 と同じくダブルクォートで囲みカンマで区切った 1 行で出力する。
+        /// </summary>
+        bool get_bukken_syousai_header(StreamWriter sr, XDocument xmldoc)
+        {
+            var koumoku = get_bukken_syousai_koumoku(xmldoc);
+            if (koumoku.Count() == 0)
+            {
+                return false;
+            }
+            sr.WriteLine(string.Join(",", koumoku.Select(th => "\"" + th.Value.Replace("\r\n", "").Trim() + "\"")));
+            return true;
+        }
+
+        /// <summary>
+        /// 物件詳細の値を項目名と同じ並びで 1 行に出力する。設備は連続する空白と改行を整える。
+        /// </summary>
+        bool get_bukken_syousai_data(StreamWriter sr, XDocument xmldoc)
+        {
+            var koumoku = get_bukken_syousai_koumoku(xmldoc);
+            if (koumoku.Count() == 0)
+            {
+                return false;
+            }
+            sr.WriteLine(string.Join(",", koumoku.Select(th =>
+            {
+                XElement td = th.ElementsAfterSelf(ns + "td").FirstOrDefault();
+                string atai = (td == null) ? "" : td.Value.Trim();
+                if (th.Value.Trim() == "設備")
+                {
+                    atai = henkan_hukusuu_space(atai);
+                }
+                return "\"" + atai + "\"";
+            })));
+            return true;
+        }
+
+        //全物件データ（CSV4）も物件詳細と同じ項目名と値を出力する
+        bool get_bukken_syousai_header_all(StreamWriter sr, XDocument xmldoc)
+        {
+            return get_bukken_syousai_header(sr, xmldoc);
+        }
+
+        bool get_bukken_syousai_data_all(StreamWriter sr, XDocument xmldoc)
+        {
+            return get_bukken_syousai_data(sr, xmldoc);
+        }
+
+        XDocument load_html(string str)
+        {
+            SgmlReader sr = new SgmlReader
+            {
+                DocType = "HTML",
+                WhitespaceHandling = WhitespaceHandling.All,
+                CaseFolding = Sgml.CaseFolding.ToLower,
+                InputStream = new StringReader(str)
+            };
+            return XDocument.Load(sr);
+        }
+
+        /// <summary>
+        /// 検索結果ページの図面アイコンの数。
+        /// </summary>
+        int count_zumen_gif(string str)
+        {
+            XDocument doc = load_html(str);
+            XNamespace dns = doc.Root.Name.Namespace;
+            return (from e in doc.Descendants(dns + "img")
+                    where e.Attribute("src") != null &&
+                             e.Attribute("src").Value == "/reinsip/images/zumen.gif"
+                    select e).Count();
+        }
+
+        /// <summary>
+        /// PDF 選択ページ（in050001_init）のラジオボタン meisaiSentaku の値（物件番号）を
+        /// bukken_no_raretsu[1..] に取り出す（最大 COUNT_BUKKEN_NO_RARETSU 件）。1 件もなければ false。
+        /// </summary>
+        bool get_bukken_no_raretsu(string str)
+        {
+            XDocument doc = load_html(str);
+            XNamespace dns = doc.Root.Name.Namespace;
+            var raretsu = from e in doc.Descendants(dns + "input")
+                          where e.Attribute("name") != null &&
+                                   e.Attribute("name").Value == "meisaiSentaku"
+                          select e;
+
+            bukken_no_raretsu_cnt = 0;
+            foreach (var input in raretsu.Take(COUNT_BUKKEN_NO_RARETSU))
+            {
+                bukken_no_raretsu_cnt++;
+                bukken_no_raretsu[bukken_no_raretsu_cnt] = (input.Attribute("value") == null) ? "" : input.Attribute("value").Value.Trim();
+            }
+            return bukken_no_raretsu_cnt > 0;
+        }
+
         bool get_bukken_syousai_all(StreamWriter sr, XDocument xmldoc)
         {
             try

@@ -256,6 +256,121 @@ namespace ReinsNippou2011
         }
 
         /// <summary>
+        /// ログ出力（コントローラ側ＤＢ）。Frm_SetteiGet と同じメンテナンスログに書く。
+        /// </summary>
+        private bool write_log_db(string doctext, string ie_ver, string url, string title, string type, string tab, string ready, string staustxt, string stime)
+        {
+            return Frm_SetteiGet.write_log_db(doctext, ie_ver, url, title, type, tab, ready, staustxt, stime);
+        }
+
+        /// <summary>
+        /// 物件詳細はポップアップで開くので、2 つ目のタブのブラウザに開かせる。
+        /// </summary>
+        private void Browser1_NewWindow2(object sender, WebBrowserNewWindow2EventArgs e)
+        {
+            if (Browser2 != null)
+            {
+                Browser2_WindowClosing(sender, e);
+                Browser2 = null;
+            }
+
+            Browser2 = new ExtendedWebBrowser();
+            Browser2.Dock = DockStyle.Fill;
+            Browser2.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(Browser2_DocumentCompleted);
+            Browser2.WindowClosing += new EventHandler(Browser2_WindowClosing);
+
+            TabPage2 = new TabPage("2");
+            TabPage2.Controls.Add(Browser2);
+            TabControl.Controls.Add(TabPage2);
+            TabControl.SelectedTab = TabPage2;
+
+            e.ppDisp = Browser2.Application;
+            Browser2.RegisterAsBrowser = true;
+            Browser2.ScriptErrorsSuppressed = true;
+
+            //物件画像はブラウザのキャッシュからコピーするので、画像保存のときは画像も読み込む
+            WebBrowerCtrl2 = new WebBrowserControler(Browser2);
+            WebBrowerCtrl2.DlControl = WebBrowerCtrl1.DlControl;
+        }
+
+        /// <summary>
+        /// メインのブラウザが閉じられたら、フォームごと終了する。
+        /// </summary>
+        private void Browser1_WindowClosing(object sender, EventArgs e)
+        {
+            TabControl.Controls.Remove(TabPage1);
+            Browser1.Dispose();
+            TabPage1.Dispose();
+            Close();
+        }
+
+        private void Browser2_WindowClosing(object sender, EventArgs e)
+        {
+            TabControl.Controls.Remove(TabPage2);
+            Browser2.Dispose();
+            TabPage2.Dispose();
+            TabControl.SelectedTab = TabPage1;
+        }
+
+        //ツールバー：状態表示
+        private void tmi_ari_Click(object sender, EventArgs e)
+        {
+            set_jyoutai_hyouji(true);
+        }
+
+        private void tmi_nashi_Click(object sender, EventArgs e)
+        {
+            set_jyoutai_hyouji(false);
+        }
+
+        private void set_jyoutai_hyouji(bool hyouji)
+        {
+            label1.Visible = hyouji;
+            label2.Visible = hyouji;
+            label4.Visible = hyouji;
+            label5.Visible = hyouji;
+            label6.Visible = hyouji;
+            label7.Visible = hyouji;
+            pBar_Kensaku.Visible = hyouji;
+            Txt_Syorityu.Visible = hyouji;
+            Txt_Syorityu2.Visible = hyouji;
+            Txt_Syousai.Visible = hyouji;
+            Txt_Syousai2.Visible = hyouji;
+            pictureBox1.Visible = hyouji;
+
+            tsl_jyoutai_hyouji.Text = hyouji ? "有り" : "無し";
+            tmi_ari.Checked = hyouji;
+            tmi_nashi.Checked = !hyouji;
+        }
+
+        //ツールバー：背景色
+        private void tmi_kiiro_Click(object sender, EventArgs e)
+        {
+            BackColor = System.Drawing.Color.FromArgb(255, 255, 128);
+            tsl_haikeisyoku.Text = "黄色";
+            tmi_kiiro.Checked = true;
+            tmi_toumei.Checked = false;
+        }
+
+        private void tmi_toumei_Click(object sender, EventArgs e)
+        {
+            BackColor = System.Drawing.SystemColors.Control;
+            tsl_haikeisyoku.Text = "透明";
+            tmi_kiiro.Checked = false;
+            tmi_toumei.Checked = true;
+        }
+
+        //ツールバー：表示中のページのHTMLを保存
+        private void tsb_html_save_Click(object sender, EventArgs e)
+        {
+            WebBrowser browser = (WebBrowser)TabControl.SelectedTab.Controls[0];
+            if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
+            {
+                File.WriteAllText(saveFileDialog1.FileName, browser.DocumentText, Encoding.UTF8);
+            }
+        }
+
+        /// <summary>
         /// 【処理】【初期化処理】
         /// CSVファイルの保存先パスを取得して　ストリーム設定の準備をする
         /// </summary>

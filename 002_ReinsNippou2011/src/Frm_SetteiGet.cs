@@ -1271,7 +1271,7 @@ namespace ReinsNippou2011
         /// <summary>
         /// ログ出力（コントローラ側ＤＢ）
         /// </summary>
-        private bool write_log_db(string doctext, string ie_ver, string url, string title, string type, string tab, string ready, string staustxt, string stime)
+        internal static bool write_log_db(string doctext, string ie_ver, string url, string title, string type, string tab, string ready, string staustxt, string stime)
         {
 
             // Any value other than exactly "ON" turns logging off and counts as success, so
@@ -1349,7 +1349,7 @@ namespace ReinsNippou2011
 
                     // Logging failures are shown in a message box, and each completed page can
                     // show its own dialog. The run pauses until the user dismisses it.
-                    MessageBox.Show(this, ex.Message, "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 }
 
                 finally
@@ -1373,7 +1373,7 @@ namespace ReinsNippou2011
         /// </summary>
         /// <param name="atai">変換する値。</param>
         /// <returns> 結果。</returns>
-        private object sql_param(System.Object atai)
+        private static object sql_param(System.Object atai)
         {
             // null, "" and whitespace-only values all become DBNull. Example: "   " is stored as
             // NULL, while " a " is stored unchanged, with its spaces.

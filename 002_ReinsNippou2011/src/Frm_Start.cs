@@ -10,6 +10,102 @@ namespace ReinsNippou2011
     public partial class Frm_Start : Form
     {
         /// <summary>
+        /// 開始ボタンで閉じたとき true、閉じるボタンで閉じたとき false。Main はこれを見て日報取得に進む。
+        /// </summary>
+        public static bool fclose_status = false;
+
+        public Frm_Start()
+        {
+            InitializeComponent();
+        }
+
+        private void Frm_Start_Load(object sender, System.EventArgs e)
+        {
+            fclose_status = false;
+            set_NippouName();
+
+            //日付一覧（nippou_DATE1～10）から選ぶ。前回選んだ日付があればそれを選択
+            for (int i = 1; i <= 10; i++)
+            {
+                string hizuke = (string)Properties.Settings.Default["nippou_DATE" + i];
+                if (hizuke != "") Cmb_Hizuke.Items.Add(hizuke);
+            }
+            Cmb_Hizuke.SelectedIndex = System.Math.Max(Cmb_Hizuke.Items.IndexOf(Properties.Settings.Default.nippou_DATE_Sel), Cmb_Hizuke.Items.Count > 0 ? 0 : -1);
+
+            Txt_riyousyaId.Text = Properties.Settings.Default.riyousyaId;
+            Txt_password.Text = Properties.Settings.Default.password;
+            Txt_logPath.Text = Properties.Settings.Default.logPath;
+            Txt_csvPath1.Text = Properties.Settings.Default.csvPath1;
+            Txt_csvPath2.Text = Properties.Settings.Default.csvPath2;
+            Txt_csvPath3.Text = Properties.Settings.Default.csvPath3;
+            Txt_csvPath4.Text = Properties.Settings.Default.csvPath4;
+            Cmb_csv3_Mode.SelectedIndex = System.Math.Max(Cmb_csv3_Mode.Items.IndexOf(Properties.Settings.Default.csv3_Mode), 0);
+            Chk_BuGaiyousyo.Checked = Properties.Settings.Default.Chk_BuGaiyousyo == "ON";
+            Txt_BuGaiyousyo_Path.Text = Properties.Settings.Default.Txt_BuGaiyousyo_Path;
+            Chk_Zumen.Checked = Properties.Settings.Default.Chk_Zumen == "ON";
+            Txt_Zumen_Path.Text = Properties.Settings.Default.Txt_Zumen_Path;
+            Chk_Gazou.Checked = Properties.Settings.Default.Chk_Gazou == "ON";
+            Txt_Gazou_Path.Text = Properties.Settings.Default.Txt_Gazou_Path;
+            Chk_TimerKinou.Checked = Properties.Settings.Default.TimerKinou == "ON";
+
+            //タイマー機能：ONなら少し待って自動で開始する
+            if (Properties.Settings.Default.TimerKinou == "ON")
+            {
+                timer1.Start();
+            }
+        }
+
+        private void Btn_Start_Click(object sender, System.EventArgs e)
+        {
+            timer1.Stop();
+
+            //チェックされた日報だけ ON。番号は項目の最初のドットより前（set_NippouName の書式）
+            for (int i = 1; i <= 100; i++)
+            {
+                Properties.Settings.Default["nippou_CHK" + i] = "OFF";
+            }
+            foreach (object item in Clb_Itiran.CheckedItems)
+            {
+                string text = item.ToString();
+                Properties.Settings.Default["nippou_CHK" + int.Parse(text.Substring(0, text.IndexOf('.')).Trim())] = "ON";
+            }
+            Properties.Settings.Default.nippou_DATE_Sel = Cmb_Hizuke.Text;
+
+            Properties.Settings.Default.riyousyaId = Txt_riyousyaId.Text;
+            Properties.Settings.Default.password = Txt_password.Text;
+            Properties.Settings.Default.logPath = Txt_logPath.Text;
+            Properties.Settings.Default.csvPath1 = Txt_csvPath1.Text;
+            Properties.Settings.Default.csvPath2 = Txt_csvPath2.Text;
+            Properties.Settings.Default.csvPath3 = Txt_csvPath3.Text;
+            Properties.Settings.Default.csvPath4 = Txt_csvPath4.Text;
+            Properties.Settings.Default.csv3_Mode = Cmb_csv3_Mode.Text;
+            Properties.Settings.Default.Chk_BuGaiyousyo = Chk_BuGaiyousyo.Checked ? "ON" : "OFF";
+            Properties.Settings.Default.Txt_BuGaiyousyo_Path = Txt_BuGaiyousyo_Path.Text;
+            Properties.Settings.Default.Chk_Zumen = Chk_Zumen.Checked ? "ON" : "OFF";
+            Properties.Settings.Default.Txt_Zumen_Path = Txt_Zumen_Path.Text;
+            Properties.Settings.Default.Chk_Gazou = Chk_Gazou.Checked ? "ON" : "OFF";
+            Properties.Settings.Default.Txt_Gazou_Path = Txt_Gazou_Path.Text;
+            Properties.Settings.Default.TimerKinou = Chk_TimerKinou.Checked ? "ON" : "OFF";
+            Properties.Settings.Default.Save();
+
+            fclose_status = true;
+            Close();
+        }
+
+        private void Btn_Close_Click(object sender, System.EventArgs e)
+        {
+            timer1.Stop();
+            fclose_status = false;
+            Close();
+        }
+
+        private void timer1_Tick(object sender, System.EventArgs e)
+        {
+            timer1.Stop();
+            Btn_Start.PerformClick();
+        }
+
+        /// <summary>
         /// Rebuilds the checklist from the 100 report name settings, nippou_NM1 to nippou_NM100, in
         /// ascending order, and lists only those whose name is not an empty string. Because unnamed
         /// slots are skipped, an item's index in Clb_Itiran does not match its report number. For

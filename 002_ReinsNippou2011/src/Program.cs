@@ -333,9 +333,9 @@ namespace ReinsNippou2011
                     //不要になったオブジェクトを全て解放しておく。
                     System.GC.Collect();
 
-                    // "Nodata" skips only the conversion step. The PDF and image step below still
+                    // "NoData" skips only the conversion step. The PDF and image step below still
                     // runs if any of its options is ON.
-                    if (ReinsNippou2011.Properties.Settings.Default.Error_Flg != "Nodata")
+                    if (ReinsNippou2011.Properties.Settings.Default.Error_Flg != "NoData")
                     {
                         //日報変換処理
                         //brirenia対応
