@@ -30,7 +30,7 @@ namespace ReinsNippou2011
         private void Frm_Henkan_Ext_Shown(object sender, EventArgs e)
         {
             Application.DoEvents();
-            Henkan_CSV3.henkan(this, in_csvPath, out_csvPath, logPath, SENTOU_KOUMOKU, 71, change_format);
+            Henkan_CSV3.henkan(this, in_csvPath, out_csvPath, logPath, SENTOU_KOUMOKU, 69, change_format);
             Close();
         }
 

@@ -29,7 +29,7 @@ namespace ReinsNippou2011
         private void Frm_Henkan_Ext_brirenia_Shown(object sender, EventArgs e)
         {
             Application.DoEvents();
-            Henkan_CSV3.henkan(this, in_csvPath, out_csvPath, logPath, SENTOU_KOUMOKU, 99, change_format);
+            Henkan_CSV3.henkan(this, in_csvPath, out_csvPath, logPath, SENTOU_KOUMOKU, 97, change_format);
             this.Close();
         }
         #endregion

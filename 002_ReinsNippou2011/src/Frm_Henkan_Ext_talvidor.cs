@@ -43,7 +43,7 @@ namespace ReinsNippou2011
 		private void Frm_Henkan_Ext_talvidor_Shown(object sender, EventArgs e)
 		{
 			Application.DoEvents();
-			Henkan_CSV3.henkan(this, this.in_csvPath, this.out_csvPath, this.logPath, Frm_Henkan_Ext_talvidor.SENTOU_KOUMOKU, 138, new Func<string, string>(this.change_format));
+			Henkan_CSV3.henkan(this, this.in_csvPath, this.out_csvPath, this.logPath, Frm_Henkan_Ext_talvidor.SENTOU_KOUMOKU, 136, new Func<string, string>(this.change_format));
 			base.Close();
 		}
 

@@ -17,7 +17,8 @@ namespace ReinsNippou2011
         /// <summary>
         /// in_csvPath の CSV2 を読み、out_csvPath に CSV3 を書いて、結果を logPath に追記する。
         /// CSV3 の列は sentou の項目（拡張型モード、リアルモードV2、＠モードV2 では 2 番目に「提供日」が入る）、
-        /// 続いて CSV2 のそのほかの項目で、cols 列に揃える。値は change_format を通す。
+        /// 続いて CSV2 のそのほかの項目で、cols 列に揃える（Frm_PDF_Syori.CsvReader は図面PDFと物件画像の
+        /// 2 列を足した列数で読む）。値は change_format を通す。
         /// 失敗したときは Error_Flg を "Err" にする。
         /// </summary>
         internal static void henkan(Form form, string in_csvPath, string out_csvPath, string logPath, string[] sentou, int cols, Func<string, string> change_format)
