@@ -47,6 +47,21 @@ namespace ReinsNippou2011.Tests
 
         public static bool Exists(string title) { return FindWindow(null, title) != IntPtr.Zero; }
 
+        /// <summary>Waits for a window with this title other than the one given; zero when none came.</summary>
+        public static IntPtr WaitForNew(string title, IntPtr previous, int ms)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                IntPtr w = FindWindow(null, title);
+                if (w != IntPtr.Zero && w != previous) return w;
+                Thread.Sleep(100);
+            }
+            return IntPtr.Zero;
+        }
+
+        public static void Close(IntPtr window) { SendMessage(window, 0x10, IntPtr.Zero, IntPtr.Zero); }
+
         public static bool WaitFor(string title, int ms)
         {
             var watch = Stopwatch.StartNew();
