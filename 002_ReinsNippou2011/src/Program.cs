@@ -185,9 +185,9 @@ namespace ReinsNippou2011
                 //通常モード（一括）
                 else
                 {
-                    // A leftover "Err" from an earlier run is cleared first. Each check after the
-                    // forms below then reflects only the form that has just run.
-                    if (ReinsNippou2011.Properties.Settings.Default.Error_Flg == "Err")
+                    // A leftover "Err" or "NoData" from an earlier run is cleared first. Each check
+                    // after the forms below then reflects only the form that has just run.
+                    if (ReinsNippou2011.Properties.Settings.Default.Error_Flg != "")
                     {
                         ReinsNippou2011.Properties.Settings.Default.Error_Flg = "";
                         (ReinsNippou2011.Properties.Settings.Default).Save();

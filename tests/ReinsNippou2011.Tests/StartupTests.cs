@@ -123,22 +123,20 @@ namespace ReinsNippou2011.Tests
         }
 
         [Fact]
-        public void Bulk_run_converts_unless_the_report_had_no_data()
+        public void Bulk_run_fetches_and_converts_and_stops_the_watcher()
         {
             string home = Paths.NewFolder();
             string dir = Paths.NewFolder();
             SetUp(home);
+            // A flag left by an earlier run ("NoData": that day's report was empty) is not taken for this run's.
             SetValues(home, "riyousyaId", "user1", "password", "pass1", "csv3_Mode", "標準モード", "TimerKinou", "ON",
                 "logPath", Path.Combine(dir, "log.log"), "csvPath1", Path.Combine(dir, "csv1.csv"), "csvPath2", Path.Combine(dir, "csv2.csv"),
                 "csvPath3", Path.Combine(dir, "csv3.csv"), "csvPath4", Path.Combine(dir, "csv4.csv"), "Error_Flg", "NoData");
 
             BulkRun(home);
             Assert.True(File.Exists(Path.Combine(dir, "csv4.csv")));
-            Assert.False(File.Exists(Path.Combine(dir, "csv3.csv")));
-
-            SetValues(home, "Error_Flg", "");
-            BulkRun(home);
             Assert.True(File.Exists(Path.Combine(dir, "csv3.csv")));
+            Assert.Equal("", Value(home, "Error_Flg"));
         }
     }
 }
