@@ -1,12 +1,13 @@
 /*
  * Stand-in for Windows' user32.dll under X11, for FileSaveDialog_Cancel: only the two functions it
- * calls. FindWindow finds a top-level window by its exact title (_NET_WM_NAME, else WM_NAME; Mono
- * passes the strings as UTF-8), and SendMessage with WM_CLOSE asks that window to close through
- * WM_DELETE_WINDOW, as a window manager's close button does. The program's .config maps user32.dll
- * to this library (libuser32.so), built beside the exe.
+ * calls. FindWindow finds a top-level window by its exact title (_NET_WM_NAME, else WM_NAME in any
+ * of its encodings; Mono passes the strings as UTF-8), and SendMessage with WM_CLOSE asks that
+ * window to close through WM_DELETE_WINDOW, as a window manager's close button does. The program's
+ * .config maps user32.dll to this library (libuser32.so), built beside the exe.
  */
 #include <X11/Xlib.h>
 #include <X11/Xatom.h>
+#include <X11/Xutil.h>
 #include <stdint.h>
 #include <string.h>
 
@@ -32,10 +33,18 @@ static int has_title(Display *dpy, Window w, const char *title)
         XFree(name);
         return same;
     }
-    char *plain = NULL;
-    if (XFetchName(dpy, w, &plain) && plain) {
-        same = strcmp(plain, title) == 0;
-        XFree(plain);
+    /* WM_NAME as stored (Mono puts UTF-8 bytes in a STRING), else converted to UTF-8 from its
+       STRING, COMPOUND_TEXT or UTF8_STRING encoding, as Xt programs set it. */
+    XTextProperty text;
+    if (XGetWMName(dpy, w, &text) && text.value) {
+        same = strcmp((char *)text.value, title) == 0;
+        char **list = NULL;
+        int n = 0;
+        if (!same && Xutf8TextPropertyToTextList(dpy, &text, &list, &n) >= Success && list) {
+            same = n > 0 && strcmp(list[0], title) == 0;
+            XFreeStringList(list);
+        }
+        XFree(text.value);
     }
     return same;
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using System.Text;
 using Microsoft.VisualBasic.FileIO;
@@ -160,7 +161,7 @@ namespace ReinsNippou2011
                     rep_dirname = bu_dirName;
                     // Searches subfolders as well, so this picks up the page files that SplitPDF
                     // wrote into each child folder.
-                    var ps = System.IO.Directory.EnumerateFiles(bu_dirName + @"\" + bu_filename, bu_filename + "*", System.IO.SearchOption.AllDirectories);
+                    var ps = System.IO.Directory.EnumerateFiles(bu_dirName + @"\" + bu_filename, bu_filename + "*", System.IO.SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal);
                     foreach (var fi in ps)
                     {
                         // 物件概要書PDFファイルの構成上、ファイル名の末尾に「_11」以降に
@@ -236,7 +237,7 @@ namespace ReinsNippou2011
                     string zumen_dirName = System.IO.Path.GetDirectoryName(zumen_path);
                     string zumen_filename = System.IO.Path.GetFileNameWithoutExtension(zumen_path);
                     rep_dirname = zumen_dirName;
-                    var ps = System.IO.Directory.EnumerateFiles(zumen_dirName + @"\" + zumen_filename, zumen_filename + "*", System.IO.SearchOption.AllDirectories);
+                    var ps = System.IO.Directory.EnumerateFiles(zumen_dirName + @"\" + zumen_filename, zumen_filename + "*", System.IO.SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal);
                     foreach (var fi in ps)
                     {
                         // 図面PDFファイルの構成上、ファイル名の末尾に「_11」以降に
@@ -366,12 +367,13 @@ namespace ReinsNippou2011
                     dt = CsvReader(path1, filename1, 71);
                 }
 
-                // Without a heading block the labels go on row 0, but the link rows still start at
-                // row 3.
+                // Without a heading block the labels go on row 0 and the listings start at row 1.
+                int listRow = 3;
                 if (Properties.Settings.Default.No_Header == "ON")
                 {
                     dt.Rows[0][SheetCol3] = "図面PDF";
                     dt.Rows[0][SheetCol4] = "物件画像";
+                    listRow = 1;
                 }
                 else
                 {
@@ -382,13 +384,13 @@ namespace ReinsNippou2011
 
                 if (Properties.Settings.Default.Chk_Zumen == "ON")
                 {
-                    int curRow = 3;
+                    int curRow = listRow;
                     int cnt = 0;
                     string zumen_path = Properties.Settings.Default.Txt_Zumen_Path;
                     string zumen_dirName = System.IO.Path.GetDirectoryName(zumen_path);
                     string zumen_filename = System.IO.Path.GetFileNameWithoutExtension(zumen_path);
                     rep_dirname = zumen_dirName;
-                    var ps = System.IO.Directory.EnumerateFiles(zumen_dirName + @"\" + zumen_filename, zumen_filename + "*", System.IO.SearchOption.AllDirectories);
+                    var ps = System.IO.Directory.EnumerateFiles(zumen_dirName + @"\" + zumen_filename, zumen_filename + "*", System.IO.SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal);
                     foreach (var fi in ps) {
                         // 図面PDFファイルの構成上、ファイル名の末尾に「_11」以降に
                         // 「_Err」を追加したものはハイパーリンクを作成しないようにする
@@ -426,7 +428,7 @@ namespace ReinsNippou2011
                 }
                 if (Properties.Settings.Default.Chk_Gazou == "ON")
                 {
-                    int curRow = 3;
+                    int curRow = listRow;
                     string gazou_path = Properties.Settings.Default.Txt_Gazou_Path;
                     string gazou_dirName = System.IO.Path.GetDirectoryName(gazou_path);
                     string gazou_filename = System.IO.Path.GetFileNameWithoutExtension(gazou_path);

@@ -23,7 +23,7 @@ namespace ReinsNippou2011.Tests
         }
 
         /// <summary>The settings the nk0 profile leaves, the report files and the downloaded PDFs and photos.</summary>
-        static string Prepare(string pdfSyori)
+        static string Prepare(string pdfSyori, string noHeader = "OFF")
         {
             string dir = Paths.FreshSettings();
             string cache = Path.Combine(dir, "dx_cache", "日報データ");
@@ -35,6 +35,7 @@ namespace ReinsNippou2011.Tests
             Settings.Default.Txt_Gazou_Path = Path.Combine(cache, "物件画像_日報.jpg");
             Settings.Default.Btn_PDF_Syori = pdfSyori;
             Settings.Default.csv3_Mode = "標準モード";
+            Settings.Default.No_Header = noHeader;
             Pdf(Path.Combine(cache, "図面_日報", "図面_日報-p01-n01.pdf"), 3);
             Pdf(Path.Combine(cache, "図面_日報", "図面_日報-p01-n02.pdf"), 12);
             File.WriteAllLines(Settings.Default.csvPath1, new[]
@@ -47,11 +48,12 @@ namespace ReinsNippou2011.Tests
             string blank = string.Concat(Enumerable.Repeat(",\"\"", 60));
             File.WriteAllLines(Settings.Default.csvPath3, new[]
             {
-                "\"新着マンション\"", "\"全2件\"",
+                "\"新着マンション\"", "\"全3件\"",
                 "\"物件番号\",\"物件種目\",\"取引態様\",\"価格\",\"所在地\",\"交通\",\"図面\",\"設備\"" + blank,
                 "\"100000000001\",\"売マンション\",\"専任\",\"1250\",\"大阪市北区\",\"梅田\",\"有\",\"\"" + blank,
+                "\"100000000002\",\"売マンション\",\"一般\",\"980\",\"大阪市中央区\",\"本町\",\"無\",\"\"" + blank,
                 "\"100000000003\",\"売戸建\",\"専任\",\"2400\",\"堺市\",\"堺\",\"有\",\"\"" + blank,
-            }, Paths.Sjis);
+            }.Skip(noHeader == "ON" ? 2 : 0), Paths.Sjis);
             return cache;
         }
 
@@ -62,10 +64,18 @@ namespace ReinsNippou2011.Tests
             while (form.Visible) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
         }
 
-        [Fact]
-        public void Floor_plans_are_split_and_linked_in_the_workbooks()
+        static string Link(string page)
         {
-            string cache = Prepare("3");
+            return "HYPERLINK(\"図面_日報/図面_日報-p01-n01/" + page + ".pdf\", \"" + page + "\")";
+        }
+
+        /// <summary>Each listing with a floor plan gets its own page, in name order, from the row its listings start on.</summary>
+        [Theory]
+        [InlineData("OFF", 3)]
+        [InlineData("ON", 1)]
+        public void Floor_plans_are_split_and_linked_in_the_workbooks(string noHeader, int names)
+        {
+            string cache = Prepare("3", noHeader);
             using (var dismiss = new Windows.Dismisser("エラー"))
             {
                 Run();
@@ -80,16 +90,18 @@ namespace ReinsNippou2011.Tests
             using (var book = new XLWorkbook(Path.Combine(cache, "csv3.xlsx")))
             {
                 var sheet = book.Worksheet(1);
-                Assert.Equal("図面PDF", sheet.Cell(3, 8).GetString());
-                // Linux lists a folder's files in no set order, so any page file may land first.
-                Assert.Matches("^HYPERLINK\\(\"図面_日報/図面_日報-p01-n0[12]/図面_日報-p01-n0[12]_[0-9]{2}(_Err)?\\.pdf\", ", sheet.Cell(4, 8).FormulaA1);
-                Assert.Contains("物件画像_日報-b100000000003", sheet.Cell(5, 9).FormulaA1);
-                Assert.Equal("100000000001", sheet.Cell(4, 1).GetString());
+                Assert.Equal("図面PDF", sheet.Cell(names, 8).GetString());
+                Assert.Equal("100000000001", sheet.Cell(names + 1, 1).GetString());
+                Assert.Equal(Link("図面_日報-p01-n01_01"), sheet.Cell(names + 1, 8).FormulaA1);
+                Assert.Equal("", sheet.Cell(names + 2, 8).FormulaA1);
+                Assert.Equal(Link("図面_日報-p01-n01_02"), sheet.Cell(names + 3, 8).FormulaA1);
+                Assert.Contains("物件画像_日報-b100000000003", sheet.Cell(names + 3, 9).FormulaA1);
             }
             using (var book = new XLWorkbook(Path.Combine(cache, "csv1.xlsx")))
             {
                 var sheet = book.Worksheet(1);
-                Assert.Contains("図面_日報/図面_日報-p01-n0", sheet.Cell(4, 3).FormulaA1);
+                Assert.Equal(Link("図面_日報-p01-n01_01"), sheet.Cell(4, 3).FormulaA1);
+                Assert.Equal(Link("図面_日報-p01-n01_02"), sheet.Cell(5, 3).FormulaA1);
                 Assert.Contains("物件画像_日報-b100000000003", sheet.Cell(5, 5).FormulaA1);
             }
         }

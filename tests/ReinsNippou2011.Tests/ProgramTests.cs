@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
+using System.Linq;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using ReinsNippou2011.Properties;
 using Xunit;
@@ -67,28 +69,33 @@ namespace ReinsNippou2011.Tests
             Settings.Default.Save();
 
             // Frm_SetteiGet closed (its page never loads here), Frm_Start starts by its timer, and
-            // Frm_NippouGet ends as it does on an empty result.
-            const string title = "日報データ自動取得システムＤＴ";
-            var driver = new Thread(() =>
+            // Frm_NippouGet ends as it does on an empty result. The driver ticks in Main's own message
+            // loops and acts only on the forms this Main opens; if one of them does not come, every
+            // form still open is closed after a minute, so Main returns and the test fails instead.
+            var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            var watch = Stopwatch.StartNew();
+            var driver = new Timer { Interval = 200 };
+            driver.Tick += (sender, e) =>
             {
-                IntPtr settei = Windows.WaitForNew(title, IntPtr.Zero, 30000);
-                Windows.Close(settei);
-                IntPtr start = Windows.WaitForNew(title, settei, 15000);
-                IntPtr nippou = Windows.WaitForNew(title, start, 20000);
-                Settings.Default.Error_Flg = "NoData";
-                Windows.Close(nippou);
-            });
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToArray())
+                {
+                    if (watch.ElapsedMilliseconds > 60000 || form is Frm_SetteiGet) form.Close();
+                    else if (form is Frm_NippouGet) { Settings.Default.Error_Flg = "NoData"; form.Close(); }
+                }
+            };
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = Paths.Programs;
             try
             {
                 driver.Start();
                 Priv.Call(typeof(Program), "Main");
-                driver.Join();
             }
             finally
             {
+                driver.Dispose();
                 Environment.CurrentDirectory = cwd;
+                var watcher = Priv.Get<Process>(typeof(Program), "p");
+                if (watcher != null && !watcher.HasExited) watcher.Kill();
             }
 
             Assert.True(File.Exists(Settings.Default.csvPath4));

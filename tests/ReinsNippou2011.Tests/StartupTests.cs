@@ -14,6 +14,9 @@ namespace ReinsNippou2011.Tests
 
         static Process Start(string home)
         {
+            // Windows that earlier tests closed in this process leave the display first, so that
+            // only this program's windows carry the title.
+            System.Windows.Forms.Application.DoEvents();
             var start = new ProcessStartInfo("mono", "ReinsNippou2011.exe") { WorkingDirectory = Paths.Programs, UseShellExecute = false };
             start.EnvironmentVariables["HOME"] = home;
             start.EnvironmentVariables.Remove("XDG_CONFIG_HOME");
