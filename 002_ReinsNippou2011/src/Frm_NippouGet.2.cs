@@ -55,11 +55,13 @@ namespace ReinsNippou2011
                     string log_error = Browser1.StatusText;
                     string log_seq = System.DateTime.Now.ToString();
 
-                    // When the page cannot be written to the log database, this page is ignored
-                    // and navi_cnt is left unchanged. Nothing moves the run forward until another
-                    // page load happens.
+                    // When the page cannot be written to the log database, the run stops with the
+                    // error flag set.
                     if (!write_log_db(log_html, log_title, log_status, log_tag, log_machine, log_user, log_date, log_error, log_seq))
                     {
+                        Properties.Settings.Default.Error_Flg = "Err";
+                        Properties.Settings.Default.Save();
+                        Close();
                         return;
                     }
 

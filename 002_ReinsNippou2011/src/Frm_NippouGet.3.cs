@@ -50,10 +50,14 @@ namespace ReinsNippou2011
                     string p8 = Browser2.StatusText;
                     string p9 = System.DateTime.Now.ToString();
 
-                    // If the log row cannot be written, the page is dropped without changing
-                    // navi_cnt, so no later step runs for this load.
+                    // If the log row cannot be written, the run stops with the error flag set.
                     if (!write_log_db(p1, p2, p3, p4, p5, p6, p7, p8, p9))
-                    { return; }
+                    {
+                        Properties.Settings.Default.Error_Flg = "Err";
+                        Properties.Settings.Default.Save();
+                        this.Close();
+                        return;
+                    }
 
                     //======================================
                     //クラスの初期化
@@ -576,6 +580,10 @@ namespace ReinsNippou2011
                                     Properties.Settings.Default.Error_Flg = "Err";
                                     Properties.Settings.Default.Save();
                                     navi_cnt = 999;
+                                    // The floor-plan step below would move navi_cnt on again, so
+                                    // the run stops here.
+                                    this.Close();
+                                    return;
                                 }
 
                                 //======================================

@@ -505,9 +505,9 @@ namespace ReinsNippou2011
                         // With 33 columns, field index 2 goes to column index 5 (F6), so F3, F4
                         // and F5 are left free.
                         if (i >= 2 && cols < 60) {
-                            dr[i + 3] = str[i];
+                            if (i + 3 < cols) dr[i + 3] = str[i];
                         } else if (i >= col && cols >= 60) {
-                            dr[i + 2] = str[i];
+                            if (i + 2 < cols) dr[i + 2] = str[i];
                         } else {
                             dr[i] = str[i];
                         }
@@ -593,6 +593,12 @@ namespace ReinsNippou2011
         /// </summary>
         private void Frm_PDF_Syori_Shown(object sender, EventArgs e)
         {
+            // Load could not open the log, so nothing is run.
+            if (sr1_log == null)
+            {
+                Close();
+                return;
+            }
             try
             {
                 pBar_Kensaku.Value = 0;
@@ -626,6 +632,8 @@ namespace ReinsNippou2011
                     {
                         pBar_Kensaku.Value = 20;
                         var fi2 = System.IO.Directory.EnumerateFiles(bu_dirName + @"\" + bu_filename, bu_filename + "*", System.IO.SearchOption.TopDirectoryOnly);
+                        // A source that could not be split is kept.
+                        var err_files = new System.Collections.Generic.List<string>();
                         foreach (var f in fi2)
                         {
                             if (System.IO.File.Exists(f))
@@ -635,13 +643,14 @@ namespace ReinsNippou2011
                                 string fileExtension = System.IO.Path.GetExtension(f);
                                 if (SplitPDF(dirName, fileName, fileExtension)==false) {
                                     folder_flg = false;
+                                    err_files.Add(f);
                                 }
                             }
                         }
                         // ここでファイルを一旦削除
                         foreach (var f in fi2)
                         {
-                            if (System.IO.File.Exists(f))
+                            if (System.IO.File.Exists(f) && !err_files.Contains(f))
                             {
                                 System.IO.File.Delete(f);
                             }
@@ -676,6 +685,8 @@ namespace ReinsNippou2011
                     {
                         pBar_Kensaku.Value = 40;
                         var fi2 = System.IO.Directory.EnumerateFiles(zumen_dirName + @"\" + zumen_filename, zumen_filename + "*", System.IO.SearchOption.TopDirectoryOnly);
+                        // A source that could not be split is kept.
+                        var err_files = new System.Collections.Generic.List<string>();
                         foreach (var f in fi2)
                         {
                             if (System.IO.File.Exists(f))
@@ -685,13 +696,14 @@ namespace ReinsNippou2011
                                 string fileExtension = System.IO.Path.GetExtension(f);
                                 if (SplitPDF(dirName, fileName, fileExtension) == false) {
                                     folder_flg = false;
+                                    err_files.Add(f);
                                 }
                             }
                         }
                         // ここでファイルを一旦削除
                         foreach (var f in fi2)
                         {
-                            if (System.IO.File.Exists(f))
+                            if (System.IO.File.Exists(f) && !err_files.Contains(f))
                             {
                                 System.IO.File.Delete(f);
                             }

@@ -782,10 +782,12 @@ namespace ReinsNippou2011
                     string ctime = System.DateTime.Now.ToString();
 
                     // When maintenance logging is off, write_log_db returns true. When it is on
-                    // and the insert fails, the handler stops here, so the sequence stalls on the
-                    // current page.
+                    // and the insert fails, the run stops with the error flag set.
                     if (!write_log_db(docData, ie_ver, url, title, type, tab, ready, staustxt, ctime))
                     {
+                        ReinsNippou2011.Properties.Settings.Default.Error_Flg = "Err";
+                        ReinsNippou2011.Properties.Settings.Default.Save();
+                        Close();
                         return;
                     }
 
@@ -936,8 +938,7 @@ namespace ReinsNippou2011
                             // Input user id
                             System.Windows.Forms.HtmlElement j = Browser1.Document.GetElementById("riyousyaId");
                             // If the page has no riyousyaId element, j is null. The exception goes
-                            // to the catch below, which only writes to the database log, and the
-                            // run stops on this page.
+                            // to the catch below, which ends the run with the error flag set.
                             j.InnerText = Properties.Settings.Default.riyousyaId;
 
                             // Input Password
@@ -960,9 +961,9 @@ namespace ReinsNippou2011
             }
             catch (Exception ex)
             {
-                // Exceptions from any step end up here. They are only recorded through
-                // write_log_db, with the exception message in the status column, and only when
-                // maintenance mode is on. Error_Flg is not set on this path.
+                // Exceptions from any step end up here. They are recorded through write_log_db,
+                // with the exception message in the status column, when maintenance mode is on.
+                // The finally block then flags the error and closes the form.
                 try
                 {
 
@@ -985,6 +986,14 @@ namespace ReinsNippou2011
                 catch (Exception ex2)
                 {
                     System.Windows.Forms.MessageBox.Show(this, ex2.Message, "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                }
+                finally
+                {
+                    sr1_log.WriteLine(System.DateTime.Now.ToString() + ": 日報名一覧の取得処理でエラーが発生しました。（" + ex.Message + "）");
+                    System.Windows.Forms.MessageBox.Show(this, "日報名一覧の取得処理でエラーが発生しました。（" + ex.Message + "）", "エラー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    ReinsNippou2011.Properties.Settings.Default.Error_Flg = "Err";
+                    ReinsNippou2011.Properties.Settings.Default.Save();
+                    Close();
                 }
             }
         }

@@ -115,5 +115,33 @@ namespace ReinsNippou2011.Tests
             Assert.False(File.Exists(Path.Combine(cache, "csv3.xlsx")));
             Assert.Equal("", Settings.Default.Error_Flg);
         }
+
+        [Fact]
+        public void A_source_that_cannot_be_split_is_kept()
+        {
+            string cache = Prepare("2");
+            string broken = Path.Combine(cache, "図面_日報", "図面_日報-p01-n03.pdf");
+            File.WriteAllText(broken, "not a pdf");
+            using (var dismiss = new Windows.Dismisser("エラー"))
+            {
+                Run();
+            }
+            Assert.Equal(new[] { broken }, Directory.GetFiles(Path.Combine(cache, "図面_日報")));
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(cache, "図面_日報", "図面_日報-p01-n01")).Length);
+            Assert.Equal("Err", Settings.Default.Error_Flg);
+        }
+
+        [Fact]
+        public void A_log_that_cannot_be_opened_ends_the_run_at_once()
+        {
+            string cache = Prepare("2");
+            Settings.Default.logPath = Path.Combine(cache, "missing", "log.log");
+            using (var dismiss = new Windows.Dismisser("エラー", "確認"))
+            {
+                Run();
+            }
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(cache, "図面_日報")).Length);
+            Assert.Equal("Err", Settings.Default.Error_Flg);
+        }
     }
 }

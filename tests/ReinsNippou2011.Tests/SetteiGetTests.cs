@@ -30,6 +30,23 @@ namespace ReinsNippou2011.Tests
             }
         }
 
+        /// <summary>Mono's browser has no engine, so its page is missing and the sign-in step throws.</summary>
+        [Fact]
+        public void A_step_that_throws_ends_the_run_with_an_error()
+        {
+            Paths.FreshSettings();
+            var form = new Frm_SetteiGet();
+            form.Show();
+            System.Windows.Forms.Application.DoEvents();
+            object browser = Priv.Get<object>(form, "Browser1");
+            using (var dismiss = new Windows.Dismisser("エラー"))
+            {
+                Priv.Call(form, "Browser1_DocumentCompleted", browser, new System.Windows.Forms.WebBrowserDocumentCompletedEventArgs(new System.Uri("https://example.invalid/")));
+            }
+            Assert.Equal("Err", Settings.Default.Error_Flg);
+            Assert.True(form.IsDisposed);
+        }
+
         static long LogRows()
         {
             using (var db = new SqliteConnection(Settings.Default.AppData))
